@@ -1,0 +1,18 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Has no behaviour; attaching it does nothing.
+/// </summary>
+public class BReceiver : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	   	
+	}
+
+}
