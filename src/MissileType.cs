@@ -1,0 +1,8 @@
+/// <summary>
+/// How a GuidedMissileSystem flies once launched: Guided steers to its locked target.
+/// </summary>
+public enum MissileType
+{
+	Guided,
+	Unguided
+}
