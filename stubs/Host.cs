@@ -30,6 +30,7 @@ namespace UnityEngine
 			Input.touches = new Touch[0];
 			Input.acceleration = Vector3.zero;
 			Application._nextScene = null;
+			Screen.orientation = ScreenOrientation.LandscapeLeft;
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent-" + Environment.ProcessId);
 			if (Directory.Exists(Application.persistentDataPath))
 				Directory.Delete(Application.persistentDataPath, true);
@@ -113,6 +114,7 @@ namespace UnityEngine
 			World.DestroyDue();
 			string next = Application._nextScene;
 			Application._nextScene = null;
+			Screen.orientation = ScreenOrientation.LandscapeLeft;
 			if (next != null)
 				Load(next);
 		}
@@ -139,7 +141,7 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/// <summary>A UI button: calls the public method on the object's scripts, with a whole number or an object as its argument.</summary>
+		/// <summary>A UI button: calls the public method on the object's scripts, with a whole number (or an enum's) or an object as its argument.</summary>
 		public static bool Press(GameObject g, string method, string argument)
 		{
 			foreach (MonoBehaviour m in g._components.OfType<MonoBehaviour>())
@@ -148,13 +150,21 @@ namespace UnityEngine
 				if (info == null)
 					continue;
 				ParameterInfo[] ps = info.GetParameters();
-				object[] args = ps.Select(p => p.ParameterType == typeof(int) ? int.Parse(argument)
-					: p.ParameterType == typeof(GameObject) ? Find(argument) : (object)Find(argument).GetComponent(p.ParameterType)).ToArray();
+				object[] args = ps.Select(p => Argument(p.ParameterType, argument)).ToArray();
 				World.Guard(() => info.Invoke(m, args));
 				Frame();
 				return true;
 			}
 			return false;
+		}
+
+		static object Argument(Type type, string argument)
+		{
+			if (type == typeof(int))
+				return int.Parse(argument);
+			if (type.IsEnum)
+				return Enum.ToObject(type, int.Parse(argument));
+			return type == typeof(GameObject) ? Find(argument) : (object)Find(argument).GetComponent(type);
 		}
 
 		public static void Tilt(Vector3 acceleration) { Input.acceleration = acceleration; }
