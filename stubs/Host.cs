@@ -119,8 +119,9 @@ namespace UnityEngine
 				Load(next);
 		}
 
-		/// <summary>Any object of the scene by name, active or not.</summary>
-		public static GameObject Find(string name) { return World.Scene(false).FirstOrDefault(g => g.name == name); }
+		/// <summary>The objects of the scene by that name, active or not.</summary>
+		public static GameObject[] FindAll(string name) { return World.Scene(false).Where(g => g.name == name).ToArray(); }
+		public static GameObject Find(string name) { return FindAll(name).FirstOrDefault(); }
 
 		/// <summary>A tap that ends on the screen point, in one frame.</summary>
 		public static void Touch(Vector2 point)
