@@ -61,7 +61,7 @@ public class MissionTests : Session
 		Assert.Equal(new[] { Inset("Target A"), Inset("Target B") }, Host.FindAll("Cross Hair(Clone)").Select(c => "pixelInset=" + c.GetComponent<GUITexture>().pixelInset));
 		string lost = Run("move Player 0 1 0", "wait 0.1", "show Enemy Multi-Targeting System");
 		Assert.Contains("oneShot=Unlock)", lost);
-		Assert.Equal(0, Host.FindAll("Cross Hair(Clone)").Length);
+		Assert.Empty(Host.FindAll("Cross Hair(Clone)"));
 		string fired = Run("move Player 0 1 50", "wait 0.1", "click Target A", "press Gamemanager _fireMissile", "show Missiles", "show Missile#1");
 		Assert.Contains("RawImage(texture=One Missile)", fired);
 		Assert.Contains("| Rigidbody(", Line(fired, "Missile#1"));
@@ -70,7 +70,7 @@ public class MissionTests : Session
 		Assert.Contains("timeScale=0.3", hit);
 		Assert.Contains("Destruction Camera active", hit);
 		Assert.Contains("velocity=(0.00, ", Line(hit, "Debris 1"));
-		Assert.Equal(1, Host.FindAll("Cross Hair(Clone)").Length);
+		Assert.Single(Host.FindAll("Cross Hair(Clone)"));
 		string viewed = Run("wait 6", "prefs", "show Target A", "show Main Camera");
 		Assert.Contains("timeScale=1", viewed);
 		Assert.Contains("Destruction Camera inactive", viewed);
