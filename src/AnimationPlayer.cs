@@ -113,8 +113,9 @@ public class AnimationPlayer : MonoBehaviour
 		_animationComponent [_animationName].normalizedTime =  
 							_accumilativeTime/_animationComponent [_animationName].length;
 
-		// Wrapping happens here no matter what _animationType is set to.
-		OnLoop (); 
+		// Only a Loop clip wraps back to its start.
+		if (_animationType == AnimationType.Loop)
+			OnLoop (); 
 		
 	}
 	//--End Method--
