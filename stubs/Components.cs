@@ -6,12 +6,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	/// <summary>One perspective projection onto the Screen's pixels.</summary>
+	/// <summary>One perspective projection, 60 degrees high, onto the Screen's pixels.</summary>
 	public sealed class Camera : Behaviour
 	{
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float fieldOfView = 60;
 
 		public static Camera main
 		{
@@ -22,7 +21,7 @@ namespace UnityEngine
 			}
 		}
 
-		float Tan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
+		float Tan { get { return (float)Math.Tan(30 * Mathf.Deg2Rad); } }
 		float Aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public Vector3 WorldToViewportPoint(Vector3 p)
@@ -178,7 +177,7 @@ namespace UnityEngine
 		public float distance { get; internal set; }
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	public sealed class Rigidbody : Component
 	{
@@ -190,7 +189,7 @@ namespace UnityEngine
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
 		{
 			Vector3 away = (transform.position - explosionPosition + Vector3.up * upwardsModifier).normalized;
-			velocity += away * explosionForce / (mode == ForceMode.Impulse || mode == ForceMode.Force ? mass : 1);
+			velocity += away * explosionForce / mass;
 		}
 	}
 

@@ -109,7 +109,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
 
 		internal virtual bool Enabled { get { return true; } }
@@ -237,7 +236,6 @@ namespace UnityEngine
 		public static void print(object message) { Console.WriteLine(message); }
 		public void Invoke(string methodName, float time) { World._invokes.Add((this, methodName, World._time + time)); }
 
-		internal bool Has(string method) { return Methods(method).Length > 0; }
 		MethodInfo[] Methods(string method)
 		{
 			MethodInfo[] found;

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1;
-		public static float time { get { return (float)World._time; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
@@ -101,7 +100,7 @@ namespace UnityEngine
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { _level = index; }
 	}
 
-	public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { LandscapeLeft, AutoRotation }
 
 	public static class Screen
 	{
