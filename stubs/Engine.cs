@@ -241,8 +241,7 @@ namespace UnityEngine
 			MethodInfo[] found;
 			if (!_methods.TryGetValue((GetType(), method), out found))
 			{
-				found = new List<Type> { GetType(), GetType().BaseType }.Distinct()
-					.SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				found = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.Where(m => m.Name == method && m.GetParameters().Length <= 1).ToArray();
 				_methods[(GetType(), method)] = found;
 			}
