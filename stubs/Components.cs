@@ -14,11 +14,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get
-			{
-				GameObject g = World.Scene(true).FirstOrDefault(o => o.tag == "MainCamera" && o.GetComponent<Camera>() != null && o.GetComponent<Camera>().enabled);
-				return g == null ? null : g.GetComponent<Camera>();
-			}
+			get { return World.Live<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera"); }
 		}
 
 		float Tan { get { return (float)Math.Tan(30 * Mathf.Deg2Rad); } }

@@ -201,8 +201,6 @@ namespace UnityEngine
 				rotation = r;
 			}
 		}
-
-		internal override Component Clone(GameObject to) { throw new InvalidOperationException("a transform is cloned with its object"); }
 	}
 
 	public class Behaviour : Component

@@ -133,7 +133,8 @@ namespace UnityEngine
 		/// <summary>A mouse click: OnMouseDown to the GUITexture under the point, else to the collider that its ray hits.</summary>
 		public static void Click(Vector2 point)
 		{
-			GameObject target = World.Scene(true).LastOrDefault(g => g.GetComponent<GUITexture>() != null && g.GetComponent<GUITexture>().enabled && g.GetComponent<GUITexture>().pixelInset.Contains(point));
+			GUITexture texture = World.Live<GUITexture>().LastOrDefault(t => t.pixelInset.Contains(point));
+			GameObject target = texture == null ? null : texture.gameObject;
 			RaycastHit hit;
 			if (target == null && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(point), out hit))
 				target = hit.collider.gameObject;
