@@ -25,9 +25,10 @@ public class Camera_Cross : MonoBehaviour {
 	/// The file is named after the saved "Level" value, default 1, for example "1.png". The same
 	/// name is what LoadImage reads back with _imageName set to the level number.
 	/// </summary>
-	string _fileSaveDestination = PlayerPrefs.GetInt("Level",1)+".png";
+	string _fileSaveDestination;
 	
 	void Awake(){
+		_fileSaveDestination = PlayerPrefs.GetInt("Level",1)+".png";
 		_audio = GetComponent<AudioSource>();
 		_animationComponent=GetComponent<Animation>();
 		_cam = GameObject.Find ("Shot Camera").GetComponent<Camera> ();
