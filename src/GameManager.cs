@@ -107,7 +107,7 @@ public class Gamemanager : MonoBehaviour
 
 	/// <summary>
 	/// Ads and hiding the player run on every call; only the first call picks a result screen. The
-	/// main camera is turned off afterwards, so Camera.main is null on later calls.
+	/// main camera is turned off on the first call and stays off.
 	/// </summary>
 	public void GameStatusEvaluater(GameStatus _broadCastedStatus)
 	{
@@ -134,7 +134,8 @@ public class Gamemanager : MonoBehaviour
 			}
 		}
 		_gameDecision = true;
-		Camera.main.gameObject.SetActive (false);
+		if (Camera.main != null)
+			Camera.main.gameObject.SetActive (false);
 
 
 	}//--End Method--
@@ -186,8 +187,9 @@ public class Gamemanager : MonoBehaviour
 			{
 				if(_missiles.Count > 0)
 				_missiles.RemoveAt (0);
-				// Throws if nothing has subscribed to this static event.
-				_missile_Lauched();
+				// Skipped while no crosshair is subscribed to this static event.
+				if (_missile_Lauched != null)
+					_missile_Lauched();
 				_missileCount++;
 				// After the first launch the image shows _missileSprites[1]; after the second it
 				// shows [2].

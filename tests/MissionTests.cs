@@ -109,7 +109,9 @@ public class MissionTests : Session
 		Assert.Contains("Main Camera inactive", result);
 		Assert.Contains("Unlock Levels=2", result);
 		Assert.Contains("RawImage(texture=800x480)", Line(Run("wait 0.3", "show Result Panel"), "Result Panel"));
-		Assert.Contains("Lose inactive", Run("press Gamemanager GameStatusEvaluater 1", "show Result Content"));
+		string again = Run("press Gamemanager GameStatusEvaluater 1", "show Result Content");
+		Assert.Contains("Lose inactive", again);
+		Assert.DoesNotContain("Exception", again);
 		string menu = Run("press Gamemanager OnMainMenu", "show Level Buttons");
 		Assert.EndsWith("Button(interactable=True)", Line(menu, "Level 2"));
 		Assert.EndsWith("Button(interactable=False)", Line(menu, "Level 3"));
