@@ -73,8 +73,8 @@ public class Targetdestruction : MonoBehaviour
 	public void OnCollisionEnter(Collision other)
 	{
 		// The name is matched by substring, so any object whose name contains "Missile" counts as
-		// a hit.
-		if (other.gameObject.name.Contains ("Missile")) 
+		// a hit. A target breaks apart only once.
+		if (other.gameObject.name.Contains ("Missile") && !_gameObjectDestroyed) 
 		{
 			_gameObjectDestroyed = true;
 			Destruction ();

@@ -93,6 +93,9 @@ public class MissionTests : Session
 		                   "press Gamemanager _fireMissile", "show Missiles");
 		Assert.Contains("RawImage(texture=No Missile)", third);
 		Assert.DoesNotContain("Exception", third);
+		string both = Run("wait 12");
+		Assert.Equal(1, Count(both, "Left over Targets="));
+		Assert.DoesNotContain("Game Win", both);
 	}
 
 	[Fact]
