@@ -93,7 +93,7 @@ public class GuidedMissileSystem : MonoBehaviour {
     void _initializeUnguidedMissileSystem(){
     }
     void _guidedmissilepositionalUpdates(){
-        // If the target is destroyed, the missile keeps steering at the last predicted point.
+        // If the target is destroyed, the missile keeps steering at its last known position.
         var target = _lockedTargetCordinates == null ? _oldTargetPosition : _lockedTargetCordinates.position;
         var delta = target - _oldTargetPosition;
         // Estimated frames to reach the target at the current speed. For example, a distance of 50
@@ -104,9 +104,8 @@ public class GuidedMissileSystem : MonoBehaviour {
         var lr = Quaternion.LookRotation(_newTargetPostion - transform.position);
         transform.rotation = Quaternion.Slerp(transform.rotation, lr, Time.smoothDeltaTime * 10);
         MissileSpeedControl();
-        // The predicted point, not the target's real position, becomes the base for the next
-        // frame's movement, so the lead feeds back into itself.
-        _oldTargetPosition = _newTargetPostion;
+        // The target's real position is the base for the next frame's movement.
+        _oldTargetPosition = target;
 
     }
     void MissileSpeedControl(){

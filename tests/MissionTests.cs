@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -96,6 +97,16 @@ public class MissionTests : Session
 		string both = Run("wait 12");
 		Assert.Equal(1, Count(both, "Left over Targets="));
 		Assert.DoesNotContain("Game Win", both);
+	}
+
+	[Fact]
+	public void GuidedMissileHitsAMovingTarget()
+	{
+		StartLevel(2);
+		Run("move Player 0 1 50", "wait 0.1", "click Target A", "press Gamemanager _fireMissile");
+		for (int i = 1; i <= 150; i++)
+			Run("move Target A " + (-10 + i * 0.1f).ToString(CultureInfo.InvariantCulture) + " 2 100", "wait 0.0167");
+		Assert.Contains("Destruction Camera active", Run("show Target A"));
 	}
 
 	[Fact]
