@@ -109,10 +109,9 @@ public class GuidedMissileSystem : MonoBehaviour {
 
     }
     void MissileSpeedControl(){
-        // Speed grows toward _maxSpeed and is then clamped. The increment uses fixedDeltaTime even
-        // though this runs from Update.
+        // Speed grows toward _maxSpeed by _speedIncrements a second and is then clamped.
         if (_initialSpeed < _maxSpeed)
-            _initialSpeed += _speedIncrements * Time.fixedDeltaTime;
+            _initialSpeed += _speedIncrements * Time.deltaTime;
         if (_initialSpeed >= _maxSpeed)
             _initialSpeed = _maxSpeed;
     }
