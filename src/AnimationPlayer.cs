@@ -108,10 +108,13 @@ public class AnimationPlayer : MonoBehaviour
 			OnBackward ();
 
 		
-		// Time is normalized by the clip length: 0.5 s into a 2 s clip gives 0.5. Once mode never
-		// resets, so normalizedTime goes past 1.
+		// Time is normalized by the clip length: 0.5 s into a 2 s clip gives 0.25, and 0.75 in
+		// Reverse, which counts back from the end. Once mode never resets, so normalizedTime goes
+		// past 1, or below 0 in Reverse.
 		_animationComponent [_animationName].normalizedTime =  
 							_accumilativeTime/_animationComponent [_animationName].length;
+		if (_animationDirection == AnimationDirection.Reverse)
+			_animationComponent [_animationName].normalizedTime = 1 - _animationComponent [_animationName].normalizedTime;
 
 		// Only a Loop clip wraps back to its start.
 		if (_animationType == AnimationType.Loop)

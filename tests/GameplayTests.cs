@@ -36,6 +36,8 @@ public class GameplayTests : Session
 		Assert.Contains("Pause Dialog inactive", resumed);
 		Host.Find("Pause Dialog").GetComponent<AnimationPlayer>()._animationType = AnimationPlayer.AnimationType.Loop;
 		Assert.Contains("Pause Dialog(playing, time 0.32, normalized 0.63)", Run("press Gamemanager OnPause Pause Dialog", "wait 0.8", "show Pause Dialog"));
+		Host.Find("Pause Dialog").GetComponent<AnimationPlayer>()._animationDirection = AnimationPlayer.AnimationDirection.Reverse;
+		Assert.Contains("Pause Dialog(playing, time 0.18, normalized 0.37)", Run("press Gamemanager OnResume Pause Dialog", "press Gamemanager OnPause Pause Dialog", "wait 0.8", "show Pause Dialog"));
 		string restart = Run("press Gamemanager OnRestart", "prefs");
 		Assert.Contains("Scene loaded: Gameplay", restart);
 		Assert.Contains("timeScale=1", restart);
