@@ -27,8 +27,7 @@ public class Draw_CrossHair : MonoBehaviour {
 		_animationComponent=GetComponent<Animation>();
 		_targetingModule=GameObject.Find("Enemy Multi-Targeting System");
 		_LoadMissile();
-        // Subscribes to a static event. A destroyed crosshair stays subscribed and gets called
-        // after it is gone.
+        // Subscribes to a static event until the crosshair is destroyed.
         Gamemanager._missile_Lauched += new Gamemanager._missileLauch(_reloadMissile);
 
 	}
@@ -71,6 +70,7 @@ public class Draw_CrossHair : MonoBehaviour {
         }     
     }
     void OnDestroy(){
+        Gamemanager._missile_Lauched -= new Gamemanager._missileLauch(_reloadMissile);
         foreach (GameObject _missile in _missiles){
             if (_missile != null)
                 _missile.BroadcastMessage("Cancel_Missile_Launch");
