@@ -20,8 +20,8 @@ public class Camera_Shot : MonoBehaviour {
 		cam.cullingMask = 0;
 		_grayScale.enabled = true;
 		_noiseAndGrain.enabled = true;
-		// The file is written to a fixed absolute path, not the persistentDataPath printed below.
-		Application.CaptureScreenshot ("e:/CameraShots.png");
+		// A relative name lands in persistentDataPath on the phone, the path printed below.
+		Application.CaptureScreenshot (_shotsInitials);
 		print (Application.persistentDataPath+"/"+_shotsInitials);
 		// Restored after 0.1 s because the capture happens at the end of the frame.
 		Invoke ("OldCulling",0.1f);

@@ -62,7 +62,7 @@ public class GameplayTests : Session
 	{
 		StartLevel(1);
 		string capture = Run("press Shot Camera Capture_Shot", "show Main Camera", "show Shot Camera");
-		Assert.True(File.Exists(Persistent("e:/CameraShots.png")));
+		Assert.True(File.Exists(Persistent("CameraShots.png")));
 		Assert.Contains(Persistent("CameraShots.png") + "\n", capture);
 		Assert.EndsWith("| Grayscale | NoiseAndGrain", Line(capture, "Main Camera"));
 		Assert.Contains("cullingMask=0,", capture);
