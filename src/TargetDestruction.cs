@@ -64,8 +64,10 @@ public class Targetdestruction : MonoBehaviour
 	void d_ActiveCamera()
 	{
 		transform.GetChild (transform.childCount - 1).gameObject.SetActive (false);
-		Camera.main.rect = new Rect (new Vector2 (0, 0), 
-		                             				new Vector2 (1, 1));
+		// The main camera is already off when a result came first.
+		if (Camera.main != null)
+			Camera.main.rect = new Rect (new Vector2 (0, 0), 
+			                             				new Vector2 (1, 1));
 		// Runs after the destruction view has finished.
 		transform.parent.BroadcastMessage ("LocalBroadCastReceiver");
 	}

@@ -94,9 +94,11 @@ public class MissionTests : Session
 		                   "press Gamemanager _fireMissile", "show Missiles");
 		Assert.Contains("RawImage(texture=No Missile)", third);
 		Assert.DoesNotContain("Exception", third);
-		string both = Run("wait 12");
+		string both = Run("wait 2", "move Player -10 1 100", "wait 12", "show Result Content");
 		Assert.Equal(1, Count(both, "Left over Targets="));
 		Assert.DoesNotContain("Game Win", both);
+		Assert.DoesNotContain("Exception", both);
+		Assert.Contains("Lose active", both);
 	}
 
 	[Fact]
