@@ -46,7 +46,7 @@ public class Enemy_Locater : MonoBehaviour {
                 addLockedTarget(_targets[_index]);               
             }
             else{              
-                removeLockedTargets(_targets[_index]);              
+                removeLockedTarget(_targets[_index]);              
             }
         }
         // Runs every frame to follow moving targets and a moving camera.
@@ -100,24 +100,24 @@ public class Enemy_Locater : MonoBehaviour {
         return false;
     }
    
-    bool checkLockedTargetsList(GameObject _localTargets){
-        if (!_lockedTargets.Contains(_localTargets))
+    bool checkLockedTargetsList(GameObject _localTarget){
+        if (!_lockedTargets.Contains(_localTarget))
             return false;
         return true;
     }
-    void addLockedTarget(GameObject _localTargets){
-        if (!checkLockedTargetsList(_localTargets)){
-            _lockedTargets.Add(_localTargets);
+    void addLockedTarget(GameObject _localTarget){
+        if (!checkLockedTargetsList(_localTarget)){
+            _lockedTargets.Add(_localTarget);
             addCrossHair();           
         }
      
     }
-    void removeLockedTargets(GameObject _localTargets){
-        if (checkLockedTargetsList(_localTargets)){
+    void removeLockedTarget(GameObject _localTarget){
+        if (checkLockedTargetsList(_localTarget)){
             // The crosshair must be removed before the target, because the index is looked up in
             // _lockedTargets.
-            removeCrossHair(_lockedTargets.IndexOf(_localTargets));
-            _lockedTargets.Remove(_localTargets);              
+            removeCrossHair(_lockedTargets.IndexOf(_localTarget));
+            _lockedTargets.Remove(_localTarget);              
         }   
     }
     float playerToTargetAngle(GameObject _localTarget){

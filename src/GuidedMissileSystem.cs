@@ -98,11 +98,11 @@ public class GuidedMissileSystem : MonoBehaviour {
         var delta = target - _oldTargetPosition;
         // Estimated frames to reach the target at the current speed. For example, a distance of 50
         // at speed 10 with a 0.02 s frame gives 250 frames of target motion to lead by.
-        var dist = (transform.position - target).magnitude / (_initialSpeed * Time.smoothDeltaTime);
+        var framesToTarget = (transform.position - target).magnitude / (_initialSpeed * Time.smoothDeltaTime);
         // Leads the aim by the target's per-frame movement times the estimated frames to arrival.
-        _newTargetPostion = target + delta * dist;
-        var lr = Quaternion.LookRotation(_newTargetPostion - transform.position);
-        transform.rotation = Quaternion.Slerp(transform.rotation, lr, Time.smoothDeltaTime * 10);
+        _newTargetPostion = target + delta * framesToTarget;
+        var lookRotation = Quaternion.LookRotation(_newTargetPostion - transform.position);
+        transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.smoothDeltaTime * 10);
         MissileSpeedControl();
         // The target's real position is the base for the next frame's movement.
         _oldTargetPosition = target;

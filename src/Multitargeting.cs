@@ -134,21 +134,21 @@ public class Multitargeting : MonoBehaviour {
             _localBroadCaster(_lockedtargets[_index].transform,_targetCrossObject);
         }
     }
-    void _localBroadCaster(Transform _localPositionTransform,GameObject _targetObject) {
-        _targetObject.BroadcastMessage("_broadCastReceiver", _localPositionTransform);
+    void _localBroadCaster(Transform _localPositionTransform,GameObject _crossObject) {
+        _crossObject.BroadcastMessage("_broadCastReceiver", _localPositionTransform);
         
     }
-    public void _removeMissile(GameObject _localMissile) {
+    public void _removeMissile(GameObject _localTarget) {
         // The index is taken before removal, so the matching crosshair can be dropped at the same
         // position.
-        int _index = _lockedtargets.IndexOf(_localMissile);
-        if (_lockedtargets.Contains(_localMissile) && _lockedCross.Count > 0) {
-            if (_lockedtargets.Remove(_localMissile) && _targets.Remove(_localMissile)) {
+        int _index = _lockedtargets.IndexOf(_localTarget);
+        if (_lockedtargets.Contains(_localTarget) && _lockedCross.Count > 0) {
+            if (_lockedtargets.Remove(_localTarget) && _targets.Remove(_localTarget)) {
                 _lockedCross.RemoveAt(_index);
             }
         }
         else {
-            _targets.Remove(_localMissile);
+            _targets.Remove(_localTarget);
         }
         // The crosshairs are rebuilt either way, which replaces any left out of step by the
         // removals above.
