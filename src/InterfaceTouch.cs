@@ -33,7 +33,7 @@ public class InterfaceTouch : MonoBehaviour
 	GameObject _mainBackground;
 	GameObject _levelSelectionBackground;
 	GameObject _settingBackground;
-	GameObject _helpBackground;
+	GameObject _shotsBackground;
 	GameObject _currentActive;
 	GameObject _thumbObject;
 
@@ -52,7 +52,7 @@ public class InterfaceTouch : MonoBehaviour
 
 		_mainBackground = GameObject.Find ("Canvas-Dependent-Interface").transform.GetChild (0).gameObject;
 		_levelSelectionBackground = GameObject.Find ("Canvas-Dependent-Interface").transform.GetChild (1).gameObject;
-		_helpBackground = GameObject.Find ("Canvas-Dependent-Interface").transform.GetChild (2).gameObject;
+		_shotsBackground = GameObject.Find ("Canvas-Dependent-Interface").transform.GetChild (2).gameObject;
 		_settingBackground = GameObject.Find ("Canvas-Dependent-Interface").transform.GetChild (3).gameObject;
 
 		_thumbObject = GameObject.Find ("Thumb Animation");
@@ -140,7 +140,7 @@ public class InterfaceTouch : MonoBehaviour
 						_mainMenuContentsInstances = (_mainMenuContentsInstances)?false:true;
 						_interfaceAudio.PlayOneShot(_clips[2]);
 
-						_currentActive = _helpBackground;
+						_currentActive = _shotsBackground;
 						_currentActive.SetActive(true);					
 					}
 

@@ -10,7 +10,7 @@ public class MainMenuManager : MonoBehaviour
 	//--Reference--
 
 	AudioSource _audio;
-	AudioSource _audio2;
+	AudioSource _interfaceAudio;
 
 	AudioSource _backgroundMusic;
 	public AudioClip[] _clips;
@@ -32,13 +32,13 @@ public class MainMenuManager : MonoBehaviour
 		// Runs first, because a changed quality level reloads this scene.
 		ApplyQualitySettings ();
 		_audio = GetComponent<AudioSource>();
-		_audio2 = GameObject.Find ("User Interface").GetComponent<AudioSource>();
+		_interfaceAudio = GameObject.Find ("User Interface").GetComponent<AudioSource>();
 		_backgroundMusic = GameObject.Find ("Garrage").GetComponent<AudioSource> ();
 		// Background music ignores the listener volume, so the gameplay-sound mute leaves the menu
 		// music playing.
 		_backgroundMusic.ignoreListenerVolume =  true;
 		_audio.ignoreListenerPause = true;
-		_audio2.ignoreListenerPause = true;
+		_interfaceAudio.ignoreListenerPause = true;
 
 		// The index paths depend on the sibling order under Canvas-Dependent-Interface. Reordering
 		// the children breaks these lookups.
