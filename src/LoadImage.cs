@@ -1,5 +1,4 @@
 using UnityEngine;
-using SysIo = System.IO;
 using UnityEngine.UI;
 
 public class LoadImage : MonoBehaviour {
@@ -17,8 +16,8 @@ public class LoadImage : MonoBehaviour {
 	}
 	void ReadImageFromFile(){
 		// If there is no saved file, the RawImage keeps its current texture.
-		if (SysIo.File.Exists (Application. persistentDataPath + "/" + _imagePath)) {
-			byte[] _fileData = SysIo.File.ReadAllBytes(Application. persistentDataPath + "/" + _imagePath);
+		if (System.IO.File.Exists (Application.persistentDataPath + "/" + _imagePath)) {
+			byte[] _fileData = System.IO.File.ReadAllBytes(Application.persistentDataPath + "/" + _imagePath);
 			// The starting size does not matter, because LoadImage resizes the texture to the
 			// decoded image.
 			_readedTexture = new Texture2D(177,145);
