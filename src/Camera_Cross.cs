@@ -82,8 +82,7 @@ public class Camera_Cross : MonoBehaviour {
 
 	void readImageFromFile(){
 
-		byte[] fileData;
-		fileData = System.IO.File.ReadAllBytes (_fileSaveDestination);
+		byte[] fileData = System.IO.File.ReadAllBytes (_fileSaveDestination);
 		Texture2D tex = new Texture2D (100, 100);
 		tex.LoadImage (fileData);
 	}

@@ -59,8 +59,7 @@ public class Enemy_Locater : MonoBehaviour {
     }
     void addCrossHair(){      
         // The crosshair is appended, keeping its index equal to the target just added.
-        GameObject _instantiator = Instantiate(_cameraShotCross, Vector3.zero, Quaternion.identity)as GameObject;
-        _lockedCrossHairs.Add(_instantiator);
+        _lockedCrossHairs.Add(Instantiate(_cameraShotCross, Vector3.zero, Quaternion.identity) as GameObject);
     }
     void removeCrossHair(int _localIndex){
         if (checkCrossHairList(_lockedCrossHairs[_localIndex])){
@@ -123,8 +122,7 @@ public class Enemy_Locater : MonoBehaviour {
     float playerToTargetAngle(GameObject _localTarget){
         Vector3 _vectorToTarget = (_localTarget.transform.position - _player.transform.position).normalized;
         // The angle is in degrees, 0 to 180, from the player's forward.
-        float _angle = Vector3.Angle(_vectorToTarget, _player.forward);       
-        return _angle;
+        return Vector3.Angle(_vectorToTarget, _player.forward);
     }
     bool isTargetInRange(GameObject _localTarget){
         if (playerToTargetAngle(_localTarget) <= _detectionAngle && Vector3.Distance(_player.transform.position, _localTarget.transform.position)<=_detectionDistance)

@@ -306,8 +306,7 @@ public class Gamemanager : MonoBehaviour
 		// Plays only on the first gameplay run ever, because the flag is saved straight after.
 		if (PlayerPrefs.GetInt ("Toutorial", 0) == 0) 
 		{
-			GameObject _temp = GameObject.Find("Trigger Cube");
-			_temp.GetComponent<Animation> ().Play ("Toutorial Trigger");
+			GameObject.Find("Trigger Cube").GetComponent<Animation> ().Play ("Toutorial Trigger");
 			PlayerPrefs.SetInt ("Toutorial", 1);
 		}
 	}//--End Method--

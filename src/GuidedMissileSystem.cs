@@ -83,8 +83,7 @@ public class GuidedMissileSystem : MonoBehaviour {
     }
 
     void _initiateGuidedMissileSystem(){
-        Vector3 _newVelocity = Vector3.zero;
-        _newVelocity = transform.rotation * Vector3.forward * _initialSpeed;
+        Vector3 _newVelocity = transform.rotation * Vector3.forward * _initialSpeed;
         // Time.fixedTime is the time since start and grows past 1 almost at once. Lerp clamps its
         // factor to 1, so the velocity snaps to the new value each step.
         _rigidody.velocity = Vector3.Lerp (_rigidody.velocity,_newVelocity,Time.fixedTime);

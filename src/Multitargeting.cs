@@ -53,8 +53,7 @@ public class Multitargeting : MonoBehaviour {
         Vector3 _direction = (_localtarget.transform.position - _player.transform.position).normalized;
         // The angle is in degrees from the player's forward. Targets behind the player, up to 180
         // degrees, are excluded by _maxmSightingAngle.
-        float _angle = Vector3.Angle(_direction, _player.forward);
-        return _angle;
+        return Vector3.Angle(_direction, _player.forward);
     }
     float Player_to_Target_Distance(Transform _localTarget) {
         return Vector3.Distance(_player.position,_localTarget.position);
@@ -121,8 +120,7 @@ public class Multitargeting : MonoBehaviour {
     /// </summary>
     void Delete_Fire_Data() {
         for (int _index = 0; _index < _lockedCross.Count; _index++) {
-            GameObject _dest = _lockedCross[_index];
-            Destroy(_dest);
+            Destroy(_lockedCross[_index]);
         }
         _lockedCross.Clear();
     }
