@@ -185,7 +185,7 @@ public class InterfaceTouch : MonoBehaviour
 			_menuComponents[i].transform.localScale = new Vector3(3,3,3);
 			// Layer 5 is Unity's built-in UI layer.
 			_menuComponents[i].layer = 5;
-			_menuComponents[i].transform.position = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0.5f,0.5f,0.39f));
+			_menuComponents[i].transform.position = GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0.5f,0.5f,_screenDistance));
 
 			//--Defining_Behaviour--
 			_menuComponents[i].GetComponent<BoxCollider>().size = new Vector3(0.5f,0.5f,0.1f);
